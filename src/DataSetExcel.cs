@@ -178,7 +178,8 @@ namespace ExcelDataset
             // Appending workSheetElement into workbook.
             myXmlDocument.DocumentElement.AppendChild(workSheetElement);
 
-            // Save Xml Document for spreadsheet
+            // Save Xml Document for spreadsheet, unindented so empty cells stay empty
+            myXmlDocument.PreserveWhitespace = true;
             myXmlDocument.Save(outputFile);
 
         }
@@ -211,9 +212,11 @@ namespace ExcelDataset
                 builder.Remove(0, builder.Length);
                 foreach (DataColumn column in dtXls.Columns)
                 {
-                    builder.Append(dtXls.Rows[i][column.Ordinal].ToString());
-                    // No quoting or escaping: a value containing a comma, quote or newline splits
-                    // into extra fields or rows, and null cells (DBNull) become empty fields.
+                    string value = dtXls.Rows[i][column.Ordinal].ToString();
+                    // A value containing a comma, quote or newline is wrapped in quotes, with its
+                    // quotes doubled; null cells (DBNull) become empty fields.
+                    if (value.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) >= 0) { value = "\"" + value.Replace("\"", "\"\"") + "\""; }
+                    builder.Append(value);
                     if (column.Ordinal != dtXls.Columns.Count - 1) { builder.Append(","); }
                 }
                 // WriteLine uses the platform newline and the text writer's default UTF-8
